@@ -1,0 +1,174 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Drag-and-drop controller for one skill. It follows the pointer while held, tints the ring by
+/// drop validity, and on a valid release spends pkuse, plays its sound and shows effects.
+/// </summary>
+public class SkillController_3_1_2 : MonoBehaviour
+{
+	public GameObject effect;                                     /// <summary>
+															      /// Effect of Skill.
+															      /// </summary>
+	public GameObject Detector;                                   /// <summary>
+																  /// Detector of this skill.
+																  /// </summary>
+	public GameObject imgRing;                                    /// <summary>
+																  /// The image ring.
+																  /// </summary>
+	[SerializeField]
+	private float pkuse;                                          /// <summary>
+																  /// Points used to summon this skill.
+																  /// </summary>
+
+	private Transform allyBase;                                   /// <summary>
+																  /// The ally base.
+																  /// </summary>
+	private Transform enemyBase;                                  /// <summary>
+																  /// The enemy base.
+																  /// </summary>
+	private List<GameObject> lstSkillDisplay = new List<GameObject>();/// <summary>
+																	  /// List of skill in display.
+																	  /// </summary>
+
+	private bool isLanded;                                        /// <summary>
+																  /// Is the skill landed?
+																  /// </summary>
+    private AudioSource audioSkill;                               /// <summary>
+												                  /// Audio of this skill.
+												                  /// </summary>
+	private Transform thisGameObjectTransform;                    /// <summary>
+																  /// The this game object's transform.
+																  /// </summary>
+
+	private SpriteRenderer imgRingRenderer;                       /// <summary>
+																  /// Renderer of an image that is a warning band next to skill.
+																  /// </summary>
+
+	void Awake ()
+	{
+		// GameObject.Find returns only active objects, so BG_1 and BG_2 must be active when this
+		// object awakes.
+		allyBase = GameObject.Find("BG_1").gameObject.transform;
+		enemyBase = GameObject.Find("BG_2").gameObject.transform;
+
+		audioSkill = GetComponent<AudioSource>();
+
+		thisGameObjectTransform = transform;
+
+		imgRingRenderer = imgRing.GetComponent<SpriteRenderer>();
+	}
+
+	void OnEnable ()
+	{
+		// Reset on every enable, so a pooled skill can be dragged again.
+		isLanded = false;
+
+		//This skill have a Detector that detect enemy around.
+		Detector.SetActive(false);
+	}
+
+	void Update ()
+	{
+		if(!isLanded)
+		{
+			if(Input.GetMouseButton(0))
+			{
+				//DROP EVERYWHERE
+				Vector3 temp = thisGameObjectTransform.position;
+				// Only x and y follow the pointer; z is kept.
+				temp.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+				temp.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
+				thisGameObjectTransform.position = temp;
+
+				// Drop area is y in [-1.4, 1.08], and x from 1.8 past the ally base to 2.9 before
+				// the enemy base. With bases at x = -8 and 8, x must lie in [-6.2, 5.1]. The
+				// release test below uses the same bounds.
+				if(thisGameObjectTransform.position.y >= -1.4f && thisGameObjectTransform.position.y <= 1.08f
+				   && thisGameObjectTransform.position.x >= allyBase.position.x + 1.8f
+				   && thisGameObjectTransform.position.x <= enemyBase.position.x - 2.9f)
+				{
+					imgRingRenderer.color = new Color(255, 255, 255);
+				}
+				else
+				{
+					//Drop Fail;
+					imgRingRenderer.color = new Color(255, 0, 0);
+				}
+			}
+
+			if(Input.GetMouseButtonUp(0))
+			{
+				// Cleared on every release, accepted or not.
+				GamePlayManager.instance.isTouch = false;
+
+				if(thisGameObjectTransform.position.y >= -1.4f && thisGameObjectTransform.position.y <= 1.08f
+				   && thisGameObjectTransform.position.x >= allyBase.position.x + 1.8f
+				   && thisGameObjectTransform.position.x <= enemyBase.position.x - 2.9f)
+				{
+					isLanded = true;
+
+					Detector.SetActive(true);
+
+					GamePlayManager.instance.curBlackSkill.SetActive(true);
+
+					if(!GamePlayManager.instance.useSkill) GamePlayManager.instance.useSkill = true;
+
+					// Spent only on an accepted drop. A rejected drop deactivates the skill
+					// without cost.
+					GamePlayManager.instance.fPK -= pkuse;
+
+					// DisplaySkill at 0.2 s reads the enemy list before Disable at 0.3 s clears
+					// it.
+					base.Invoke("Disable", 0.3f);
+					base.Invoke("DisplaySkill", 0.2f);
+				}
+				else gameObject.SetActive(false);
+			}
+		}
+	}
+
+	void DisplaySkill ()
+	{
+		// Sound plays only while the sound setting is on.
+		if(GamePlayManager.instance.isOnSound) audioSkill.Play();
+
+		// With no enemies listed, effects go on each preset ring spot at its exact position.
+		if(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange.Count <= 0)
+		{
+			for(int i = 0; i < Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill.Length; i++)
+			{
+				GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[i].transform.position.y, 0), Quaternion.identity);
+				lstSkillDisplay.Add(temp);
+			}
+		}
+		else
+		{
+			for(int i = 0; i < Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange.Count; i++)
+			{
+				for(int k = 0; k < lstSkillDisplay.Count; k++)
+				{
+					// The first inactive pooled effect, if any, is moved 0.3 above the enemy and
+					// reactivated.
+					if(!lstSkillDisplay[k].activeInHierarchy)
+					{
+						lstSkillDisplay[k].transform.position = new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0);
+						lstSkillDisplay[k].SetActive(true);
+						break;
+					}
+				}
+				// A new effect is also created at that spot, so the list grows by one per enemy on
+				// each cast.
+				GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
+				lstSkillDisplay.Add(temp);
+			}
+		}
+	}
+
+	void Disable ()
+	{
+		Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange.Clear();
+
+		gameObject.SetActive(false);
+	}
+}
