@@ -146,9 +146,8 @@ public class SkillController_3_1_1 : MonoBehaviour
 			{
 				if(!lstSkillDisplay[k].activeInHierarchy)
 				{
-					// A reused inactive effect sits 0.2 left of the enemy at the enemy's own
-					// height.
-					lstSkillDisplay[k].transform.position = new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y, 0);
+					// A reused inactive effect is moved 0.2 left and 0.3 above the enemy.
+					lstSkillDisplay[k].transform.position = new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0);
 					lstSkillDisplay[k].SetActive(true);
 					break;
 				}

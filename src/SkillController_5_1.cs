@@ -60,7 +60,7 @@ public class SkillController_5_1 : MonoBehaviour
 			return;
 		}
 		GamePlayManager.instance.isTouch = false;
-		if (thisGameObjectTransform.position.y >= -1.6f && thisGameObjectTransform.position.y <= 1.19f && thisGameObjectTransform.position.x >= -3.55f && thisGameObjectTransform.position.x <= 17.95f)
+		if (thisGameObjectTransform.position.y >= -1.6f && thisGameObjectTransform.position.y <= 1.19f && thisGameObjectTransform.position.x >= -3.55f && thisGameObjectTransform.position.x <= 20.8f)
 		{
 			// Set first, so later frames before the delayed calls can't spend points again.
 			isLanded = true;

@@ -1,0 +1,64 @@
+// Stand-in for the Unity engine, written from what this project calls: the built-in components.
+namespace UnityEngine
+{
+	public class SpriteRenderer : Component
+	{
+		public Color color;
+	}
+
+	/// <summary>
+	/// Plays no sound: it records that it was played.
+	/// </summary>
+	public class AudioSource : Component
+	{
+		public bool isPlaying { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = true;
+		}
+	}
+
+	/// <summary>
+	/// An orthographic camera looking down the z axis at a screen of pixelWidth by pixelHeight.
+	/// </summary>
+	public class Camera : Component
+	{
+		public float orthographicSize = 5;
+		public int pixelWidth = 1920;
+		public int pixelHeight = 1080;
+
+		/// <summary>
+		/// The camera of the first active object tagged "MainCamera".
+		/// </summary>
+		public static Camera main
+		{
+			get
+			{
+				GameObject found = Engine.objects.Find(camera => camera.tag == "MainCamera" && camera.activeInHierarchy);
+				return found == null ? null : found.GetComponent<Camera>();
+			}
+		}
+
+		/// <summary>
+		/// The world point under a screen point; position.z is the distance from the camera.
+		/// </summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Vector3 origin = transform.position;
+			return new Vector3(origin.x + (position.x - pixelWidth / 2f) * orthographicSize * 2 / pixelHeight,
+			                   origin.y + (position.y - pixelHeight / 2f) * orthographicSize * 2 / pixelHeight,
+			                   origin.z + position.z);
+		}
+	}
+
+	public class Collider2D : Component
+	{
+		public bool isTrigger;
+	}
+
+	public class CircleCollider2D : Collider2D
+	{
+		public float radius = 0.5f;
+	}
+}
