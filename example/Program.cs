@@ -15,7 +15,6 @@ public class Scene
 	public GamePlayManager manager;
 	public GameObject skill;
 	public GameObject effect;
-	public GameObject detector;
 	public SpriteRenderer imgRingRenderer;
 	public AudioSource audioSkill;
 
@@ -68,13 +67,13 @@ public class Scene
 		FieldInfo detectorField = type.GetField("Detector");
 		if(detectorField != null)
 		{
-			scene.detector = Child("Detector", scene.skill, 0, 0);
-			DetectEnemyInRange detect = scene.detector.AddComponent<DetectEnemyInRange>();
-			CircleCollider2D range = scene.detector.AddComponent<CircleCollider2D>();
+			GameObject detector = Child("Detector", scene.skill, 0, 0);
+			DetectEnemyInRange detect = detector.AddComponent<DetectEnemyInRange>();
+			CircleCollider2D range = detector.AddComponent<CircleCollider2D>();
 			range.radius = 1.5f;
 			range.isTrigger = true;
-			detect.ringDisplaySkill = new GameObject[] { Child("RingSpot", scene.detector, -0.6f, 0), Child("RingSpot", scene.detector, 0, 0.6f), Child("RingSpot", scene.detector, 0.6f, 0) };
-			detectorField.SetValue(controller, scene.detector);
+			detect.ringDisplaySkill = new GameObject[] { Child("RingSpot", detector, -0.6f, 0), Child("RingSpot", detector, 0, 0.6f), Child("RingSpot", detector, 0.6f, 0) };
+			detectorField.SetValue(controller, detector);
 		}
 
 		foreach(Vector3 point in enemies)
