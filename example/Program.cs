@@ -63,6 +63,7 @@ public class Scene
 			ringField.SetValue(controller, imgRing);
 		}
 		scene.audioSkill = scene.skill.AddComponent<AudioSource>();
+		scene.audioSkill.clip = new AudioClip();
 
 		FieldInfo detectorField = type.GetField("Detector");
 		if(detectorField != null)
@@ -122,6 +123,14 @@ public class Scene
 	}
 
 	/// <summary>
+	/// Whether the skill's sound is playing, from any object.
+	/// </summary>
+	public bool SoundPlaying()
+	{
+		return Engine.objects.Exists(found => found.GetComponent<AudioSource>() != null && found.GetComponent<AudioSource>().clip == audioSkill.clip && found.GetComponent<AudioSource>().isPlaying);
+	}
+
+	/// <summary>
 	/// The position of each effect shown, as "(x, y)".
 	/// </summary>
 	public List<string> Effects()
@@ -166,7 +175,7 @@ public static class Program
 		Console.WriteLine("fPK: " + fPK.ToString(CultureInfo.InvariantCulture) + " -> " + scene.manager.fPK.ToString(CultureInfo.InvariantCulture));
 		Console.WriteLine("useSkill: " + scene.manager.useSkill + ", isTouch: " + scene.manager.isTouch);
 		Console.WriteLine("black overlay shown: " + scene.manager.curBlackSkill.activeSelf);
-		Console.WriteLine("sound played: " + scene.audioSkill.isPlaying);
+		Console.WriteLine("sound playing: " + scene.SoundPlaying());
 		Console.WriteLine("skill object active: " + scene.skill.activeSelf);
 		Console.WriteLine("effects shown: " + string.Join(" ", scene.Effects()));
 		return 0;

@@ -133,6 +133,7 @@ public class SkillController_2_1_3 : MonoBehaviour
 		{
 			for(int i = 0; i < Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange.Count; i++)
 			{
+				bool isReused = false;
 				// The first inactive effect in lstSkillDisplay, if any, is moved 0.2 left and 0.3
 				// above the enemy and reactivated.
 				for(int k = 0; k < lstSkillDisplay.Count; k++)
@@ -141,11 +142,12 @@ public class SkillController_2_1_3 : MonoBehaviour
 					{
 						lstSkillDisplay[k].transform.position = new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0);
 						lstSkillDisplay[k].SetActive(true);
+						isReused = true;
 						break;
 					}
 				}
-				// A new effect is also created at that spot, so the list grows by one per enemy on
-				// each cast.
+				// Only when no pooled effect is inactive is a new one created at that spot.
+				if(isReused) continue;
 				GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
 				lstSkillDisplay.Add(temp);
 			}

@@ -135,13 +135,15 @@ public class SkillController_3_1_1 : MonoBehaviour
 
 	void DisplaySkill ()
 	{
-		// Sound plays only while the game's sound setting is on.
-		if(GamePlayManager.instance.isOnSound) audioSkill.Play();
+		// Sound plays only while the game's sound setting is on. It plays on an object of its own
+		// at the camera, as loud as audioSkill, so Disable at 0.3 s doesn't cut it off.
+		if(GamePlayManager.instance.isOnSound) AudioSource.PlayClipAtPoint(audioSkill.clip, Camera.main.transform.position, audioSkill.volume);
 
 		// The enemy loop runs first. With an empty list it does nothing, and the fallback below
 		// places the effects instead.
 		for(int i = 0; i < Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange.Count; i++)
 		{
+			bool isReused = false;
 			for(int k = 0; k < lstSkillDisplay.Count; k++)
 			{
 				if(!lstSkillDisplay[k].activeInHierarchy)
@@ -149,11 +151,12 @@ public class SkillController_3_1_1 : MonoBehaviour
 					// A reused inactive effect is moved 0.2 left and 0.3 above the enemy.
 					lstSkillDisplay[k].transform.position = new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0);
 					lstSkillDisplay[k].SetActive(true);
+					isReused = true;
 					break;
 				}
 			}
-			// A new effect is also created, 0.2 left and 0.3 above the enemy, so the list grows by
-			// one per enemy on each cast.
+			// Only when no pooled effect is inactive is a new one created at that spot.
+			if(isReused) continue;
 			GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
 			lstSkillDisplay.Add(temp);
 		}

@@ -134,8 +134,9 @@ public class SkillController_3_1_3 : MonoBehaviour
 
 	void DisplaySkill ()
 	{
-		// Sound plays only while the sound setting is on.
-		if(GamePlayManager.instance.isOnSound) audioSkill.Play();
+		// Sound plays only while the sound setting is on. It plays on an object of its own at the
+		// camera, as loud as audioSkill, so Disable at 0.3 s doesn't cut it off.
+		if(GamePlayManager.instance.isOnSound) AudioSource.PlayClipAtPoint(audioSkill.clip, Camera.main.transform.position, audioSkill.volume);
 
 		// With no enemies listed, one effect is placed on each preset ring spot.
 		if(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange.Count <= 0)
@@ -150,6 +151,7 @@ public class SkillController_3_1_3 : MonoBehaviour
 		{
 			for(int i = 0; i < Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange.Count; i++)
 			{
+				bool isReused = false;
 				for(int k = 0; k < lstSkillDisplay.Count; k++)
 				{
 					// The first inactive pooled effect, if any, is moved 0.3 above the enemy and
@@ -158,12 +160,13 @@ public class SkillController_3_1_3 : MonoBehaviour
 					{
 						lstSkillDisplay[k].transform.position = new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0);
 						lstSkillDisplay[k].SetActive(true);
+						isReused = true;
 						break;
 					}
 				}
 
-				// A new effect is also created at that spot, so the list grows by one per enemy on
-				// each cast.
+				// Only when no pooled effect is inactive is a new one created at that spot.
+				if(isReused) continue;
 				GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
 				lstSkillDisplay.Add(temp);
 			}

@@ -84,9 +84,10 @@ public class SkillTests
 		scene.manager.isOnSound = false;
 		scene.Hold(0f, 0f);
 		scene.Release();
-		Assert.False(scene.audioSkill.isPlaying);
+		Assert.False(scene.SoundPlaying());
 
-		Assert.True(Cast(skillName, 0f, 0f).audioSkill.isPlaying);
+		// The skill's object has turned inactive by now, and the sound goes on.
+		Assert.True(Cast(skillName, 0f, 0f).SoundPlaying());
 	}
 
 	[Theory]
@@ -106,7 +107,7 @@ public class SkillTests
 	}
 
 	// The effect of the first cast has finished and is inactive, and the enemy has moved: the next
-	// cast moves that effect over the enemy and shows it again, and makes a new one at the same spot.
+	// cast moves that effect over the enemy and shows it again, and makes no new one.
 	[Theory]
 	[InlineData("SkillController_2_1_3", "(0.80, -0.20)")]
 	[InlineData("SkillController_3_1_1", "(0.80, -0.20)")]
@@ -121,8 +122,8 @@ public class SkillTests
 		scene.Hold(0f, 0f);
 		scene.Release();
 
-		Assert.Equal(2, Engine.objects.FindAll(found => found.name == "Effect(Clone)").Count);
-		Assert.Equal(new[] { effect, effect }, scene.Effects());
+		Assert.Single(Engine.objects.FindAll(found => found.name == "Effect(Clone)"));
+		Assert.Equal(new[] { effect }, scene.Effects());
 	}
 
 	[Theory]

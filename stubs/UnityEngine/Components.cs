@@ -7,15 +7,39 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Plays no sound: it records that it was played.
+	/// A sound. Nothing here is played, so it holds no samples.
+	/// </summary>
+	public class AudioClip : Object
+	{
+	}
+
+	/// <summary>
+	/// Plays no sound: it records that it was played, until its object turns inactive, which stops
+	/// it as in Unity.
 	/// </summary>
 	public class AudioSource : Component
 	{
-		public bool isPlaying { get; private set; }
+		public AudioClip clip;
+		public float volume = 1;
+
+		public bool isPlaying { get; internal set; }
 
 		public void Play()
 		{
 			isPlaying = true;
+		}
+
+		/// <summary>
+		/// Plays clip on a new object at position, so that no other object turning inactive stops it.
+		/// </summary>
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+		{
+			GameObject oneShot = new GameObject("One shot audio");
+			oneShot.transform.position = position;
+			AudioSource source = oneShot.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.volume = volume;
+			source.Play();
 		}
 	}
 

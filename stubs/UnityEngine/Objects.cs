@@ -58,6 +58,7 @@ namespace UnityEngine
 			bool wasActive = activeInHierarchy;
 			activeSelf = value;
 			if(!wasActive && activeInHierarchy) Enable();
+			if(wasActive && !activeInHierarchy && GetComponent<AudioSource>() != null) GetComponent<AudioSource>().isPlaying = false;
 		}
 
 		public T GetComponent<T>() where T : Component
