@@ -127,7 +127,7 @@ public class Scene
 	/// </summary>
 	public bool SoundPlaying()
 	{
-		return Engine.objects.Exists(found => found.GetComponent<AudioSource>() != null && found.GetComponent<AudioSource>().clip == audioSkill.clip && found.GetComponent<AudioSource>().isPlaying);
+		return Engine.objects.Exists(found => found.GetComponent<AudioSource>() is AudioSource source && source.clip == audioSkill.clip && source.isPlaying);
 	}
 
 	/// <summary>

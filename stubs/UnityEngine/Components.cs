@@ -14,8 +14,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Plays no sound: it records that it was played, until its object turns inactive, which stops
-	/// it as in Unity.
+	/// Plays no sound: it records that it was played, until its own object is set inactive, which
+	/// stops it as in Unity.
 	/// </summary>
 	public class AudioSource : Component
 	{

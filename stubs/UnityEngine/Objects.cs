@@ -58,7 +58,7 @@ namespace UnityEngine
 			bool wasActive = activeInHierarchy;
 			activeSelf = value;
 			if(!wasActive && activeInHierarchy) Enable();
-			if(wasActive && !activeInHierarchy && GetComponent<AudioSource>() != null) GetComponent<AudioSource>().isPlaying = false;
+			if(wasActive && !activeInHierarchy && GetComponent<AudioSource>() is AudioSource audio) audio.isPlaying = false;
 		}
 
 		public T GetComponent<T>() where T : Component
