@@ -157,7 +157,7 @@ public class SkillController_3_1_1 : MonoBehaviour
 			}
 			// Only when no pooled effect is inactive is a new one created at that spot.
 			if(isReused) continue;
-			GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
+			GameObject temp = Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x - 0.2f, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
 			lstSkillDisplay.Add(temp);
 		}
 
@@ -166,7 +166,7 @@ public class SkillController_3_1_1 : MonoBehaviour
 			for(int j = 0; j < Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill.Length; j++)
 			{
 				// Fallback effects go 0.3 above each preset ring spot.
-				GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[j].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[j].transform.position.y + 0.3f, 0), Quaternion.identity);
+				GameObject temp = Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[j].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[j].transform.position.y + 0.3f, 0), Quaternion.identity);
 				lstSkillDisplay.Add(temp);
 			}
 		}

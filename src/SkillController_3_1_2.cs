@@ -139,7 +139,7 @@ public class SkillController_3_1_2 : MonoBehaviour
 		{
 			for(int i = 0; i < Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill.Length; i++)
 			{
-				GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[i].transform.position.y, 0), Quaternion.identity);
+				GameObject temp = Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().ringDisplaySkill[i].transform.position.y, 0), Quaternion.identity);
 				lstSkillDisplay.Add(temp);
 			}
 		}
@@ -162,7 +162,7 @@ public class SkillController_3_1_2 : MonoBehaviour
 				}
 				// Only when no pooled effect is inactive is a new one created at that spot.
 				if(isReused) continue;
-				GameObject temp = (GameObject)Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
+				GameObject temp = Instantiate(effect, new Vector3(Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.x, Detector.GetComponent<DetectEnemyInRange>().lstEnemyInRange[i].transform.position.y + 0.3f, 0), Quaternion.identity);
 				lstSkillDisplay.Add(temp);
 			}
 		}
