@@ -42,8 +42,8 @@ public class SkillController_2_1_3 : MonoBehaviour
 	{
 		// Both bases are found by name once. GameObject.Find returns only active objects, so BG_1
 		// and BG_2 must be active when this object awakes.
-		allyBase = GameObject.Find("BG_1").gameObject.transform;
-		enemyBase = GameObject.Find("BG_2").gameObject.transform;
+		allyBase = GameObject.Find("BG_1").transform;
+		enemyBase = GameObject.Find("BG_2").transform;
 
 		imgRingRenderer = imgRing.GetComponent<SpriteRenderer>();
 	}

@@ -51,8 +51,8 @@ public class SkillController_3_1_1 : MonoBehaviour
 	{
 		// GameObject.Find returns only active objects, so BG_1 and BG_2 must be active when this
 		// object awakes.
-		allyBase = GameObject.Find("BG_1").gameObject.transform;
-		enemyBase = GameObject.Find("BG_2").gameObject.transform;
+		allyBase = GameObject.Find("BG_1").transform;
+		enemyBase = GameObject.Find("BG_2").transform;
 
 		audioSkill = GetComponent<AudioSource>();
 

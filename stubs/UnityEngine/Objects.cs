@@ -36,8 +36,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeSelf { get; private set; } = true;
 
 		public bool activeInHierarchy
