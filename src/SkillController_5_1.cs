@@ -90,7 +90,7 @@ public class SkillController_5_1 : MonoBehaviour
 		// The instance is created once and then reused, moved to the lane start at x = -4.46.
 		if (effect_1 == null)
 		{
-			effect_1 = Object.Instantiate(effect, new Vector3(-4.46f, thisGameObjectTransform.position.y), Quaternion.AngleAxis(0f, Vector3.forward));
+			effect_1 = Object.Instantiate(effect, new Vector3(-4.46f, thisGameObjectTransform.position.y), Quaternion.identity);
 		}
 		else
 		{

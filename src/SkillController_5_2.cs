@@ -98,8 +98,8 @@ public class SkillController_5_2 : MonoBehaviour
 		// a release at y 0.5, effect_1 goes to (-4.46, -0.6) and effect_2 to (-4, 0.5).
 		if (effect_1 == null)
 		{
-			effect_1 = Object.Instantiate(effect, new Vector3(-4.46f, thisGameObjectTransform.position.y - 1.1f), Quaternion.AngleAxis(0f, Vector3.forward));
-			effect_2 = Object.Instantiate(effect, new Vector3(-4f, thisGameObjectTransform.position.y), Quaternion.AngleAxis(0f, Vector3.forward));
+			effect_1 = Object.Instantiate(effect, new Vector3(-4.46f, thisGameObjectTransform.position.y - 1.1f), Quaternion.identity);
+			effect_2 = Object.Instantiate(effect, new Vector3(-4f, thisGameObjectTransform.position.y), Quaternion.identity);
 			return;
 		}
 		effect_1.transform.position = new Vector3(-4.46f, thisGameObjectTransform.position.y - 1.1f);

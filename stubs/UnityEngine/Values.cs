@@ -27,8 +27,6 @@ namespace UnityEngine
 			this.y = y;
 			this.z = z;
 		}
-
-		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 	}
 
 	/// <summary>
@@ -37,11 +35,6 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public static Quaternion identity { get { return new Quaternion(); } }
-
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
-			return identity;
-		}
 	}
 
 	public struct Color
