@@ -110,8 +110,8 @@ public class SkillController_2_1_3 : MonoBehaviour
 
 					// DisplaySkill at 0.2 s runs before Disable at 0.3 s, which clears the enemy
 					// list. Swapping the delays would leave the display with an empty list.
-					base.Invoke("Disable", 0.3f);
-					base.Invoke("DisplaySkill", 0.2f);
+					Invoke("Disable", 0.3f);
+					Invoke("DisplaySkill", 0.2f);
 				}
 				else gameObject.SetActive(false);
 			}

@@ -125,8 +125,8 @@ public class SkillController_3_1_1 : MonoBehaviour
 
 					// DisplaySkill (0.2 s) must run before Disable (0.3 s), because Disable clears
 					// the enemy list it reads.
-					base.Invoke("Disable", 0.3f);
-					base.Invoke("DisplaySkill", 0.2f);
+					Invoke("Disable", 0.3f);
+					Invoke("DisplaySkill", 0.2f);
 				}
 				else gameObject.SetActive(false);
 			}

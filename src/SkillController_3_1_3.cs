@@ -122,8 +122,8 @@ public class SkillController_3_1_3 : MonoBehaviour
 
 						// DisplaySkill at 0.2 s reads the enemy list before Disable at 0.3 s
 						// clears it. Keep that order.
-						base.Invoke("Disable", 0.3f);
-						base.Invoke("DisplaySkill", 0.2f);
+						Invoke("Disable", 0.3f);
+						Invoke("DisplaySkill", 0.2f);
 					}
 					else gameObject.SetActive(false);
 				}

@@ -23,7 +23,7 @@ public class SkillController_5_1 : MonoBehaviour
 
 	private void Start()
 	{
-		thisGameObjectTransform = base.transform;
+		thisGameObjectTransform = transform;
 		imgRingRenderer = imgRing.GetComponent<SpriteRenderer>();
 	}
 
@@ -76,13 +76,13 @@ public class SkillController_5_1 : MonoBehaviour
 		}
 		else
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
 	private void DisableObject()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void InstanceSkillBot()

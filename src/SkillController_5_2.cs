@@ -30,7 +30,7 @@ public class SkillController_5_2 : MonoBehaviour
 
 	private void Start()
 	{
-		thisGameObjectTransform = base.transform;
+		thisGameObjectTransform = transform;
 		imgRingRenderer[0] = imgRing_1.GetComponent<SpriteRenderer>();
 		imgRingRenderer[1] = imgRing_2.GetComponent<SpriteRenderer>();
 	}
@@ -83,13 +83,13 @@ public class SkillController_5_2 : MonoBehaviour
 		}
 		else
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
 	private void DisableObject()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void InstanceSkillBotMid()
