@@ -24,11 +24,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get; internal set; }
 
-		public void Play()
-		{
-			isPlaying = true;
-		}
-
 		/// <summary>
 		/// Plays clip on a new object at position, so that no other object turning inactive stops it.
 		/// </summary>
@@ -39,7 +34,7 @@ namespace UnityEngine
 			AudioSource source = oneShot.AddComponent<AudioSource>();
 			source.clip = clip;
 			source.volume = volume;
-			source.Play();
+			source.isPlaying = true;
 		}
 	}
 
